@@ -1,0 +1,16 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Inspector volume, pitch and clip list only. No behaviour is defined here.
+/// </summary>
+public class UIIndexSound : MonoBehaviour {
+    [Range(0.0f, 1.0f)]
+    public float Volume=1;
+    [Range(-3.0f, 3.0f)]
+    public float Pitch=1;
+
+    AudioSource audioSource;
+    public AudioClip[] UIAUDIO;
+    Transform tranT;
+}
