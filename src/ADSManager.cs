@@ -46,6 +46,8 @@ public class ADSManager : MonoBehaviour
             DontDestroyOnLoad(gameObject);
             interState = interstitialState.failed;
             vidoState = videoState.failed;
+            AdManager.InterstitialAdCompleted += SetInstertitialClosed;
+            AdManager.RewardedAdCompleted += SetRewardedVideoClosed;
         }
     }
     public void StartRequestADS()

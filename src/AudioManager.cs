@@ -56,10 +56,10 @@ public class AudioManager : MonoBehaviour
 	}
 	public void StopBGM()
 	{
-		
+		GetComponent<Music>().MainUISoundOff();
 	}	
     public void PlayBGM()
     {
-	
+        GetComponent<Music>().MainUISoundOn();
     }
 }

@@ -30,6 +30,7 @@ public class GameRunManager : MonoBehaviour
 
         DataManager._instance.InitAllData();
         PlayDatas._instance.InitAll();
+        AudioManager._instance.InitAll();
 
         PoolsManager._instance.InitPool();
       

@@ -393,6 +393,7 @@ public class MainUI : MonoBehaviour
 			sprAudioIcon.spriteName = "UI_Icon_SoundOff";
 			DataManager._instance.userDatas.bIsAudio = false;
 			DataManager._instance.SaveData();
+			AudioManager._instance.StopBGM();
 		}
 		else
 		{
@@ -401,6 +402,7 @@ public class MainUI : MonoBehaviour
 			sprAudioIcon.spriteName = "UI_Icon_SoundOn";
 			DataManager._instance.userDatas.bIsAudio = true;
 			DataManager._instance.SaveData();
+			AudioManager._instance.PlayBGM();
 		}
 	}
 	
@@ -475,6 +477,7 @@ public class MainUI : MonoBehaviour
 	
 	private void OnShopBack(GameObject obj)
 	{
+		OnOpenShop(obj);
 	}
 	
 	/// <summary>
