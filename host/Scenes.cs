@@ -252,7 +252,10 @@ public static class Scenes
     {
         Transform root = Obj("UIRoot", null).transform;
         root.gameObject.AddComponent<UIGetRoot>();
-        Add<Camera>("UICamera", root).gameObject.AddComponent<UICamera>();
+        Camera uiCamera = Add<Camera>("UICamera", root);
+        uiCamera.orthographic = true;
+        uiCamera.orthographicSize = 1;
+        uiCamera.gameObject.AddComponent<UICamera>();
         BuildMainUI(Add<MainUI>("MainUI", root));
 
         PlayUI play = Add<PlayUI>("PlayUI", root);

@@ -163,6 +163,7 @@ public class MainUI : MonoBehaviour
 		// and SetBullet below.
 		PlayDatas.N_nBDAddBullet = PlayDatas._instance.nTankAddBullet[PlayDatas.N_nChooseTankIndex];
 		PlayDatas._instance.SetBullet();
+		PlayDatas._instance.SetAddMoney();
 		
 		//Tank Info
 		lblTankInfoBullet.text = "+" +  PlayDatas._instance.nTankAddBullet[PlayDatas.N_nChooseTankIndex].ToString();

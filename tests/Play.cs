@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -11,14 +13,15 @@ using Xunit;
 public static class Play
 {
     /// <summary>
-    /// Loads Start, which loads Play, and waits for the menu; a new data folder unless one is given.
+    /// Loads Start, which loads Play, and waits for the menu and the leaderboard's first posts; a new data folder
+    /// unless one is given.
     /// </summary>
     public static string Start(string strDataDir = null)
     {
         strDataDir = strDataDir ?? Path.Combine(Path.GetTempPath(), "tankgame-tests", Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", strDataDir);
         Host.Start();
-        Host.Wait(1);
+        Host.Wait(1.2f);
         return strDataDir;
     }
 
@@ -37,6 +40,22 @@ public static class Play
         {
             Host.Wait(0.5f);
         }
+    }
+
+    /// <summary>
+    /// The pool's copies of a prefab that are out now.
+    /// </summary>
+    public static List<Transform> Spawned(string strPrefab)
+    {
+        List<Transform> lst = new List<Transform>();
+        foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+        {
+            if (t.name == strPrefab + "(Clone)" && PoolsManager.POOL_OBJS.IsSpawned(t))
+            {
+                lst.Add(t);
+            }
+        }
+        return lst;
     }
 
     /// <summary>

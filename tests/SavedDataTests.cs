@@ -30,7 +30,7 @@ public class SavedDataTests
         Assert.Equal("120", data.userDatas.strCoins);
         Assert.True(data.userDatas.bLockTankState[3]);
 
-        data.ResetAllData();
+        Assert.Contains("ResetAllData", Play.Log(() => Host.Click("btnResetAllData")));
         AssertNewPlayer(data.userDatas);
         data.InitAllData();
         AssertNewPlayer(data.userDatas);
