@@ -398,8 +398,8 @@ public class MainUI : MonoBehaviour
 		}
 		else
 		{
-			AudioManager._instance.Spawn2DAudio("Audio_UI_Click");
 			PlayDatas.B_ISAudio = true;
+			AudioManager._instance.Spawn2DAudio("Audio_UI_Click");
 			sprAudioIcon.spriteName = "UI_Icon_SoundOn";
 			DataManager._instance.userDatas.bIsAudio = true;
 			DataManager._instance.SaveData();

@@ -18,7 +18,7 @@ public class MenuTests
         Assert.Equal(0, music.volume, 3);
         Assert.False(music.isPlaying);
 
-        Host.Click("btnAudio");
+        Assert.Contains("Sound: UI_Click", Play.Log(() => Host.Click("btnAudio")));
         Host.Wait(0.6f);
         Assert.True(music.isPlaying);
         Assert.Equal(1, music.volume, 3);
