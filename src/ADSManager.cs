@@ -76,7 +76,10 @@ public class ADSManager : MonoBehaviour
 
     private void OnDestroy()
     {
-        AdManager.DestroyBannerAd();
+        if (_instance == this)
+        {
+            AdManager.DestroyBannerAd();
+        }
     }
 
     /// <summary>

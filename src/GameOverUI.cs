@@ -97,7 +97,6 @@ public class GameOverUI : MonoBehaviour {
         PlayGameOverShow();
         // Coins are stored as a decimal string, so the sum is parsed and written back as text.
         DataManager._instance.userDatas.strCoins = (PlayDatas.L_lScore + System.Convert.ToInt64(DataManager._instance.userDatas.strCoins)).ToString();
-        DataManager._instance.SaveData();
 
         PlayUI._instance.ShowCoin();
         PlayUI._instance.ShowGameOverAddCoinEFX();
@@ -111,6 +110,7 @@ public class GameOverUI : MonoBehaviour {
             DataManager._instance.userDatas.strBestScore = PlayDatas.L_lMeters.ToString();
             GoogleManager._instance.PostScore();
         }
+        DataManager._instance.SaveData();
         objCollectParent.SetActive(false);
     }
 

@@ -8,9 +8,16 @@ public class Share : MonoBehaviour
 
     void Awake()
     {
-        // Each new instance replaces the static reference and survives scene loads.
-        _instance = this;
-        DontDestroyOnLoad(gameObject);
+        // Only the first instance is kept and survives scene loads; a later copy is destroyed.
+        if (_instance == null)
+        {
+            _instance = this;
+            DontDestroyOnLoad(gameObject);
+        }
+        else
+        {
+            Destroy(gameObject);
+        }
     }
     public void ShareURL()
     {
@@ -30,5 +37,6 @@ public class Share : MonoBehaviour
 
         var texture = MobileNativeShare.CaptureScreenshot();
         MobileNativeShare.ShareTexture2D(texture, "screenshot", "Can you be better than me? Download Link:https://play.google.com/store/apps/details?id=com.example.game", string.Empty);
+        Destroy(texture);
     }
 }

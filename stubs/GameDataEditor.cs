@@ -1,7 +1,7 @@
 // Stand-in for Game Data Editor (GameDataEditor): GDEDataManager reads the game's data file Resources/<name>.json for
 // the starting values and the saved values from the data folder (GAME_DATA_DIR, else ~/.tankgame). A value set is
-// kept while the game runs, as the engine's preferences keep it; Save writes the set values, and so does quitting
-// with values still unsaved. The encrypted data file is refused: no decoder is written.
+// kept while the game runs, as the engine's preferences keep it; Save writes the set values. The encrypted data file
+// is refused: no decoder is written.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -14,20 +14,8 @@ namespace GameDataEditor
     public static class GDEDataManager
     {
         static readonly Dictionary<string, JsonObject> dicSaved = new Dictionary<string, JsonObject>();
-        static readonly HashSet<string> setUnsaved = new HashSet<string>();
         static JsonObject jsonDefaults, jsonSaved;
         static string strSavePath;
-
-        static GDEDataManager()
-        {
-            AppDomain.CurrentDomain.ProcessExit += (sender, e) =>
-            {
-                foreach (string strPath in setUnsaved)
-                {
-                    Write(strPath, dicSaved[strPath]);
-                }
-            };
-        }
 
         public static bool Init(string dataFilePath, bool encrypted)
         {
@@ -66,25 +54,17 @@ namespace GameDataEditor
                 jsonSaved[itemKey] = new JsonObject();
             }
             jsonSaved[itemKey][fieldName] = JsonSerializer.SerializeToNode(value);
-            setUnsaved.Add(strSavePath);
         }
 
         public static void ResetToDefault(string itemKey, string fieldName)
         {
             (jsonSaved[itemKey] as JsonObject)?.Remove(fieldName);
-            setUnsaved.Add(strSavePath);
         }
 
         public static void Save()
         {
-            Write(strSavePath, jsonSaved);
-            setUnsaved.Remove(strSavePath);
-        }
-
-        static void Write(string strPath, JsonObject json)
-        {
-            Directory.CreateDirectory(Path.GetDirectoryName(strPath));
-            File.WriteAllText(strPath, json.ToJsonString(new JsonSerializerOptions { WriteIndented = true }));
+            Directory.CreateDirectory(Path.GetDirectoryName(strSavePath));
+            File.WriteAllText(strSavePath, jsonSaved.ToJsonString(new JsonSerializerOptions { WriteIndented = true }));
         }
     }
 }

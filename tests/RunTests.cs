@@ -21,6 +21,7 @@ public class RunTests
         Assert.Equal(lMeters.ToString(), PlayUI._instance.lblMeters.text);
 
         Assert.Contains("Leaderboard Rank_Meter: reported " + lMeters, Play.Log(() => Assert.Equal("clicked btnCollect", Host.Click("btnCollect"))));
+        Assert.Contains("\"strBestScore\": \"" + lMeters + "\"", System.IO.File.ReadAllText(System.IO.Path.Combine(strDir, "gde_data.saved.json")));
         Host.Wait(3);
         Assert.True(MainUI._instance.gameObject.activeSelf);
         Assert.False(PlayUI._instance.gameObject.activeSelf);
