@@ -99,7 +99,7 @@ public class MainUI : MonoBehaviour
 	/// Prints the last cost and running total of two cost curves from 50: 20 steps at x1.45 and 40
 	/// steps at x1.185. Nothing in this class calls it.
 	/// </summary>
-	private void TestAAA()
+	private void LogUpgradeCostCurves()
 	{
 		long l1 = 50;
 		long l2 = 50;

@@ -8,15 +8,15 @@ public class ShowMeters : MonoBehaviour {
     public LineRenderer line;
     public TextMesh text;
 
-    private Vector3[] fPath = new Vector3[2];
+    private Vector3[] vecPath = new Vector3[2];
 
     public void SetTextAndLinePos(string strText ,float fX)
     {
         // The path array is reused on every call, so pooled markers allocate nothing when
         // respawned.
-        fPath[0].Set(fX, -100, 0);
-        fPath[1].Set(fX, 500, 0);
-        line.SetPositions(fPath);
+        vecPath[0].Set(fX, -100, 0);
+        vecPath[1].Set(fX, 500, 0);
+        line.SetPositions(vecPath);
 
         text.text = strText;
     }
