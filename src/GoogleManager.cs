@@ -66,8 +66,7 @@ public class GoogleManager : MonoBehaviour
         {
             // The best score is stored as text. Null converts to 0, and any non-numeric text
             // throws.
-            long l=Convert.ToInt64(DataManager._instance.userDatas.strBestScore);
-            GameServiceManager.ReportScore(l, "Rank_Meter", (bool success) =>
+            GameServiceManager.ReportScore(Convert.ToInt64(DataManager._instance.userDatas.strBestScore), "Rank_Meter", (bool success) =>
             {
                 if (success)
                 {

@@ -96,7 +96,7 @@ public class HourGetCoinUI : MonoBehaviour {
                     int nTempEarnCoin = 10;
                     nTempEarnCoin += (DataManager._instance.userDatas.nEarnMoneyLevel * 10);
                     nTempEarnCoin *= nHour;
-                    lblEarnCoin.text = (nTempEarnCoin).ToString();
+                    lblEarnCoin.text = nTempEarnCoin.ToString();
                     gameObject.SetActive(true);
                 }
             }

@@ -18,7 +18,6 @@ public class UIManager : MonoBehaviour
     [HideInInspector]
     public List<GameObject> lstAllUI;
 
-    [HideInInspector]
     void Awake()
     {
         _instance = this;
@@ -88,8 +87,7 @@ public class UIManager : MonoBehaviour
 	{
 		Vector3 screen_position = Camera.main.WorldToScreenPoint(point);
 		screen_position.z = 0;
-		Vector3 ui_world_position = UICamera.mainCamera.ScreenToWorldPoint(screen_position);
-		return ui_world_position;
+		return UICamera.mainCamera.ScreenToWorldPoint(screen_position);
 	}
 	
 	public Vector3 UIToWorld(Vector3 point)
@@ -97,7 +95,6 @@ public class UIManager : MonoBehaviour
 		Vector3 screen_position = UICamera.mainCamera.WorldToScreenPoint(point);
         // z=1 puts the result one unit in front of the game camera.
         screen_position.z = 1;
-		Vector3 world_position = Camera.main.ScreenToWorldPoint(screen_position);
-		return world_position;
+		return Camera.main.ScreenToWorldPoint(screen_position);
 	}
 }
