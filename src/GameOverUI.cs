@@ -101,8 +101,8 @@ public class GameOverUI : MonoBehaviour {
         PlayUI._instance.ShowCoin();
         PlayUI._instance.ShowGameOverAddCoinEFX();
 
-        AudioManager._instance.Spawn2DAudio("Audio_Coin");
-        AudioManager._instance.Spawn2DAudio("Audio_UI_Click");
+        AudioManager._instance.Spawn2DAudio(PoolNames.Audio_Coin);
+        AudioManager._instance.Spawn2DAudio(PoolNames.Audio_UI_Click);
 
         //best meter
         if (PlayDatas.L_lMeters > System.Convert.ToInt64(DataManager._instance.userDatas.strBestScore))

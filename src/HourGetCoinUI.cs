@@ -25,8 +25,8 @@ public class HourGetCoinUI : MonoBehaviour {
     //click btn
     void OnCollect(GameObject obj)
     {
-        AudioManager._instance.Spawn2DAudio("Audio_UI_Click");
-        AudioManager._instance.Spawn2DAudio("Audio_Coin");
+        AudioManager._instance.Spawn2DAudio(PoolNames.Audio_UI_Click);
+        AudioManager._instance.Spawn2DAudio(PoolNames.Audio_Coin);
 
         // The claim time is stored as local-culture text, and CheckGetCoinHour parses it the same
         // way.
@@ -47,8 +47,8 @@ public class HourGetCoinUI : MonoBehaviour {
         // not on its completion.
         if (ADSManager._instance.GetVideoReady())
         {
-            AudioManager._instance.Spawn2DAudio("Audio_UI_Click");
-            AudioManager._instance.Spawn2DAudio("Audio_Coin");
+            AudioManager._instance.Spawn2DAudio(PoolNames.Audio_UI_Click);
+            AudioManager._instance.Spawn2DAudio(PoolNames.Audio_Coin);
 
             ADSManager._instance.ShowRewardedVideo();
 

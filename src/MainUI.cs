@@ -278,7 +278,7 @@ public class MainUI : MonoBehaviour
 	{
 		if(Convert.ToInt64(DataManager._instance.userDatas.strCoins) >= Convert.ToInt64(DataManager._instance.userDatas.strBulletUpNeedCoin))
 		{
-			AudioManager._instance.Spawn2DAudio("Audio_UI_Upgrade");
+			AudioManager._instance.Spawn2DAudio(PoolNames.Audio_UI_Upgrade);
 			
 			//Coins
 			long lAllCoins =Convert.ToInt64(DataManager._instance.userDatas.strCoins) - Convert.ToInt64(DataManager._instance.userDatas.strBulletUpNeedCoin);
@@ -307,7 +307,7 @@ public class MainUI : MonoBehaviour
 	{
 		if(Convert.ToInt64(DataManager._instance.userDatas.strCoins) >= Convert.ToInt64(DataManager._instance.userDatas.strPowerUpNeedCoin))
 		{
-			AudioManager._instance.Spawn2DAudio("Audio_UI_Upgrade");
+			AudioManager._instance.Spawn2DAudio(PoolNames.Audio_UI_Upgrade);
 			
 			//Coins
 			long lAllCoins =Convert.ToInt64(DataManager._instance.userDatas.strCoins) - Convert.ToInt64(DataManager._instance.userDatas.strPowerUpNeedCoin);
@@ -334,7 +334,7 @@ public class MainUI : MonoBehaviour
 	{
 		if(Convert.ToInt64(DataManager._instance.userDatas.strCoins) >= Convert.ToInt64(DataManager._instance.userDatas.strWeightUpNeedCoin))
 		{
-			AudioManager._instance.Spawn2DAudio("Audio_UI_Upgrade");
+			AudioManager._instance.Spawn2DAudio(PoolNames.Audio_UI_Upgrade);
 			
 			//Coins
 			long lAllCoins =Convert.ToInt64(DataManager._instance.userDatas.strCoins) - Convert.ToInt64(DataManager._instance.userDatas.strWeightUpNeedCoin);
@@ -360,7 +360,7 @@ public class MainUI : MonoBehaviour
 	{
 		if(Convert.ToInt64(DataManager._instance.userDatas.strCoins) >= Convert.ToInt64(DataManager._instance.userDatas.strEarnMoneyUpNeedCoin))
 		{
-			AudioManager._instance.Spawn2DAudio("Audio_UI_Upgrade");
+			AudioManager._instance.Spawn2DAudio(PoolNames.Audio_UI_Upgrade);
 			
 			//Coins
 			long lAllCoins =Convert.ToInt64(DataManager._instance.userDatas.strCoins) - Convert.ToInt64(DataManager._instance.userDatas.strEarnMoneyUpNeedCoin);
@@ -399,7 +399,7 @@ public class MainUI : MonoBehaviour
 		else
 		{
 			PlayDatas.B_ISAudio = true;
-			AudioManager._instance.Spawn2DAudio("Audio_UI_Click");
+			AudioManager._instance.Spawn2DAudio(PoolNames.Audio_UI_Click);
 			sprAudioIcon.spriteName = "UI_Icon_SoundOn";
 			DataManager._instance.userDatas.bIsAudio = true;
 			DataManager._instance.SaveData();
@@ -409,7 +409,7 @@ public class MainUI : MonoBehaviour
 	
 	private void OnRank(GameObject obj)
 	{
-		AudioManager._instance.Spawn2DAudio("Audio_UI_Click");
+		AudioManager._instance.Spawn2DAudio(PoolNames.Audio_UI_Click);
 		GoogleManager._instance.ShowGoogleLeaderboardUI();
 	}
 	
@@ -465,12 +465,12 @@ public class MainUI : MonoBehaviour
 		// updates the tank in the scene.
 		LoadChooseState();
 		RoleController._instance.ShowChooseTank();
-		AudioManager._instance.Spawn2DAudio("Audio_UI_Click");
+		AudioManager._instance.Spawn2DAudio(PoolNames.Audio_UI_Click);
 	}
 	
 	private void OnOpenShop(GameObject obj)
 	{
-		AudioManager._instance.Spawn2DAudio("Audio_UI_Click");
+		AudioManager._instance.Spawn2DAudio(PoolNames.Audio_UI_Click);
 		// Each toggle starts from the anchor so the offsets below do not pile up across opens.
 		vecMovebtnPos = vecMoveBtnOldPos;
 		ShowTankBtnMove();

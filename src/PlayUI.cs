@@ -136,7 +136,7 @@ public class PlayUI : MonoBehaviour
 					break;
 				}
 				
-				AudioManager._instance.Spawn2DAudio("Audio_Unlock");
+				AudioManager._instance.Spawn2DAudio(PoolNames.Audio_Unlock);
 				objUnlockTank.SetActive(true);
 				psUnlock.Play();
 				// The unlock icon stays for 1.2 s, then fades over 0.5 s.
@@ -193,7 +193,7 @@ public class PlayUI : MonoBehaviour
 	
 	public void PlayFarBestScoreEFX()
 	{
-		AudioManager._instance.Spawn2DAudio("Audio_BestRecord");
+		AudioManager._instance.Spawn2DAudio(PoolNames.Audio_BestRecord);
 		psShowFarBestScore.Clear();
 		psShowFarBestScore.Play();
 	}

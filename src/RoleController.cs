@@ -219,7 +219,7 @@ public class RoleController : MonoBehaviour {
             //camera shake
             CameraFllowX._instance.ShootShakeCam();
 
-            AudioManager._instance.Spawn2DAudio("Audio_Shoot");
+            AudioManager._instance.Spawn2DAudio(PoolNames.Audio_Shoot);
 
             if (PlayDatas.N_nBullet <= 0)
             {
